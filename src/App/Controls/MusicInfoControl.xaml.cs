@@ -1,0 +1,96 @@
+using Microsoft.UI.Xaml;
+using System.IO;
+using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Media.Imaging;
+using Windows.Storage;
+using Windows.Storage.FileProperties;
+
+namespace App.Controls;
+
+public sealed partial class MusicInfoControl : UserControl
+{
+    public static readonly DependencyProperty FileProperty = DependencyProperty.Register(
+        nameof(File),
+        typeof(StorageFile),
+        typeof(MusicInfoControl),
+        new PropertyMetadata(null, OnFileInfoChange));
+
+    public StorageFile File
+    {
+        get => (GetValue(FileProperty) as StorageFile)!;
+        set => SetValue(FileProperty, value);
+    }
+
+    private static void OnFileInfoChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is MusicInfoControl control && e.NewValue is StorageFile value)
+        {
+            control.Update(value);
+        }
+    }
+
+    public MusicInfoControl()
+    {
+        this.InitializeComponent();
+    }
+
+    private async void Update(StorageFile file)
+    {
+        this.MusicTitleText.Text = await GetTitleAsync(file);
+        this.AlbumArtImage.Source = await GetAlbumArtAsync(file);
+        this.MusicFileInfoText.Text = await GetFileInfoAsync(file);
+    }
+
+    private static async Task<string> GetTitleAsync(StorageFile file)
+    {
+        var musicProps = await file.Properties.GetMusicPropertiesAsync();
+        string title = musicProps.Title;
+        if (title.Length == 0)
+        {
+            title = file.DisplayName;
+        }
+
+        return title;
+    }
+
+    private static async Task<BitmapImage?> GetAlbumArtAsync(StorageFile file)
+    {
+        StorageItemThumbnail? thumbnail = await file.GetThumbnailAsync(ThumbnailMode.MusicView);
+        if (thumbnail != null)
+        {
+            BitmapImage bitmapImage = new BitmapImage();
+            bitmapImage.SetSource(thumbnail);
+            return bitmapImage;
+        }
+
+        return null;
+    }
+
+    private static async Task<string> GetFileInfoAsync(StorageFile file)
+    {
+        string fileType = GetFileType(file).ToUpper();
+        var basicProps = await file.GetBasicPropertiesAsync();
+        string fileInfo = fileType + ", " + FormatFileSize(basicProps.Size);
+
+        return fileInfo;
+    }
+
+    private static string GetFileType(StorageFile file)
+    {
+        return file.FileType[1..];
+    }
+
+    private static string FormatFileSize(ulong size)
+    {
+        string[] suffixes = { "B", "KB", "MB", "GB", "TB" };
+        var order = 0;
+        double calculatedSize = size;
+        while (calculatedSize >= 1024 && order < suffixes.Length - 1)
+        {
+            order++;
+            calculatedSize /= 1024;
+        }
+
+        return $"{calculatedSize:0.##} {suffixes[order]}";
+    }
+}
