@@ -3,7 +3,6 @@ using App.Services;
 using WinUIEx;
 using App.Common.Settings;
 using App.Views;
-using App.Common.Audio.Device;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using WinRT.Interop;

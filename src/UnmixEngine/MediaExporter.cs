@@ -20,6 +20,7 @@ namespace UnmixEngine
         /// </summary>
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>? _queryInterfaceCache;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>? _additionalTypeData;
+        private static readonly global::System.Guid _IID = new(global::ABI.UnmixEngine.InterfaceIds.ForMediaExporter());
 
         /// <summary>
         /// Falls back to the runtime's native object only while _inner is null; once a constructor
@@ -158,7 +159,7 @@ namespace UnmixEngine
 
             // Returning NotHandled here lets the runtime supply its own IInspectable instead of
             // the native object's.
-            if (iid == global::WinRT.InterfaceIIDs.IInspectable_IID)
+            if (iid == global::WinRT.Interop.IID.IID_IInspectable)
             {
                 return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
             }
@@ -185,7 +186,7 @@ namespace UnmixEngine
             {
                 // Resolves the activation factory once through the IMediaExporterFactory
                 // interface; constructors reuse it through Instance.
-                _obj = global::WinRT.ActivationFactory<global::UnmixEngine.MediaExporter>.As(global::WinRT.GuidGenerator.GetIID(global::WinRT.TypeExtensions.GetHelperType(typeof(global::UnmixEngine.IMediaExporterFactory))));
+                _obj = global::WinRT.ActivationFactory.Get("UnmixEngine.MediaExporter", global::WinRT.GuidGenerator.GetIID(global::WinRT.TypeExtensions.GetHelperType(typeof(global::UnmixEngine.IMediaExporterFactory))));
             }
 
             /// <summary>
@@ -213,6 +214,21 @@ namespace UnmixEngine
                 return _additionalTypeData;
             }
             global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object> global::WinRT.IWinRTObject.AdditionalTypeData => _additionalTypeData ?? MakeAdditionalTypeData();
+
+            /// <summary>
+            /// IMediaExporterFactory slot 6; the returned IMediaExporter pointer is owned by the caller.
+            /// </summary>
+            public unsafe global::System.IntPtr CreateInstance(string sourceUrl)
+            {
+                global::WinRT.MarshalString.Pinnable __sourceUrl = new(sourceUrl);
+                fixed (void* ___sourceUrl = __sourceUrl)
+                {
+                    global::System.IntPtr __retval = default;
+                    global::WinRT.ExceptionHelpers.ThrowExceptionForHR((*(delegate* unmanaged[Stdcall]<global::System.IntPtr, global::System.IntPtr, global::System.IntPtr*, int>**)ThisPtr)[6](ThisPtr, global::WinRT.MarshalString.GetAbi(ref __sourceUrl), &__retval));
+                    global::System.GC.KeepAlive(_obj);
+                    return __retval;
+                }
+            }
         }
     }
 }

@@ -15,12 +15,13 @@ namespace UnmixEngine
         private readonly global::WinRT.IObjectReference? _inner = null;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>? _queryInterfaceCache;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>? _additionalTypeData;
+        private static readonly global::System.Guid _IID = new(global::ABI.UnmixEngine.InterfaceIds.ForMediaPlayer());
 
         private global::System.IntPtr ThisPtr => _inner is null ? ((global::WinRT.IWinRTObject)this).NativeObject.ThisPtr : _inner.ThisPtr;
         private global::WinRT.IObjectReference _objRef_global__UnmixEngine_IMediaPlayer => _inner ?? ((global::WinRT.IWinRTObject)this).NativeObject;
         private global::UnmixEngine.IMediaPlayer? _default => null;
         /// <summary>Creates an instance of <see cref="global::UnmixEngine.MediaPlayer"/>.</summary>
-        public MediaPlayer() : this((global::WinRT.IObjectReference)global::WinRT.ActivationFactory<global::UnmixEngine.MediaPlayer>.ActivateInstance<global::WinRT.Interop.IUnknownVftbl>())        {
+        public MediaPlayer() : this(global::ABI.WinRT.Interop.IActivationFactoryMethods.ActivateInstanceUnsafe(global::WinRT.ActivationFactory.Get("UnmixEngine.MediaPlayer"), _IID))        {
             // Runs after the chained constructor has set _inner, so ThisPtr refers to the new
             // native object.
             global::WinRT.ComWrappersSupport.RegisterObjectForInterface(this, ThisPtr);
@@ -84,7 +85,7 @@ namespace UnmixEngine
             }
 
             // IInspectable is left to the runtime rather than taken from the native object.
-            if (iid == global::WinRT.InterfaceIIDs.IInspectable_IID)
+            if (iid == global::WinRT.Interop.IID.IID_IInspectable)
             {
                 return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
             }

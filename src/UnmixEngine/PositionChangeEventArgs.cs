@@ -16,6 +16,7 @@ namespace UnmixEngine
         private readonly global::WinRT.IObjectReference? _inner = null;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>? _queryInterfaceCache;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>? _additionalTypeData;
+        private static readonly global::System.Guid _IID = new(global::ABI.UnmixEngine.InterfaceIds.ForPositionChangeEventArgs());
 
         /// <summary>
         /// Reads _inner once it is set and falls back to the runtime's native object only when it
@@ -84,7 +85,7 @@ namespace UnmixEngine
             }
 
             // IInspectable queries are handed back to the runtime instead of the native object.
-            if (iid == global::WinRT.InterfaceIIDs.IInspectable_IID)
+            if (iid == global::WinRT.Interop.IID.IID_IInspectable)
             {
                 return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
             }

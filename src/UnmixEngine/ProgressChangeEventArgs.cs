@@ -16,6 +16,7 @@ namespace UnmixEngine
         private readonly global::WinRT.IObjectReference? _inner = null;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>? _queryInterfaceCache;
         private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>? _additionalTypeData;
+        private static readonly global::System.Guid _IID = new(global::ABI.UnmixEngine.InterfaceIds.ForProgressChangeEventArgs());
 
         /// <summary>
         /// Uses _inner once set and the runtime's native object only while it is null.
@@ -81,7 +82,7 @@ namespace UnmixEngine
             }
 
             // Leaves IInspectable to the runtime rather than the native object.
-            if (iid == global::WinRT.InterfaceIIDs.IInspectable_IID)
+            if (iid == global::WinRT.Interop.IID.IID_IInspectable)
             {
                 return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
             }

@@ -9,6 +9,10 @@ namespace UnmixEngine;
 [global::WinRT.ObjectReferenceWrapper(nameof(_inner))]
 public sealed partial class StateChangeEventArgs : global::System.Runtime.InteropServices.ICustomQueryInterface, global::WinRT.IWinRTObject, global::System.Runtime.InteropServices.IDynamicInterfaceCastable
 {
+    private readonly global::WinRT.IObjectReference _inner;
+    private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, global::WinRT.IObjectReference>? _queryInterfaceCache;
+    private global::System.Collections.Concurrent.ConcurrentDictionary<global::System.RuntimeTypeHandle, object>? _additionalTypeData;
+
     private nint ThisPtr => _inner is not null
         ? _inner.ThisPtr
         : ((global::WinRT.IWinRTObject)this).NativeObject.ThisPtr;
@@ -98,7 +102,7 @@ public sealed partial class StateChangeEventArgs : global::System.Runtime.Intero
         ppv = global::System.IntPtr.Zero;
         // IInspectable is left to the runtime so the managed object keeps its own identity; only
         // other interfaces are forwarded to the native object.
-        if (IsOverridableInterface(iid) || global::WinRT.InterfaceIIDs.IInspectable_IID == iid)
+        if (IsOverridableInterface(iid) || global::WinRT.Interop.IID.IID_IInspectable == iid)
         {
             return global::System.Runtime.InteropServices.CustomQueryInterfaceResult.NotHandled;
         }

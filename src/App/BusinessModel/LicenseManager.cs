@@ -1,7 +1,6 @@
 using Windows.Storage;
 using App.BusinessModel.Store;
 using App.BusinessModel.Store.Base;
-using App.BusinessModel.Store.Helper;
 using App.BusinessModel.Store.Models;
 
 namespace App.BusinessModel;

@@ -8,7 +8,6 @@ public static class WindowExtension
 {
     public static nint GetWindowHandle(this Window window)
     {
-        var nativeWindow = window.As<IWindowNative>();
-        return nativeWindow.WindowHandle;
+        return WindowNative.GetWindowHandle(window);
     }
 }

@@ -1,4 +1,3 @@
-using App.Accessor;
 using System;
 using System.Runtime.InteropServices.WindowsRuntime;
 using System.Threading.Tasks;

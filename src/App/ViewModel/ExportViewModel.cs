@@ -20,6 +20,7 @@ public partial class ExportViewModel : Common.ViewModelBase
         public enum Status { Success, Cancelled, Error }
         public Status status;
     }
+    readonly MediaExporter _exporter;
     ICommand? _startCommand;
     int _progressPercent;
     ICommand? _cancelExportCommand;

@@ -1,4 +1,5 @@
 using App.BusinessModel;
+using LicenseManager = App.BusinessModel.LicenseManager;
 using App.BusinessModel.Store;
 using App.BusinessModel.Store.Base;
 using App.Common;
@@ -224,7 +225,7 @@ namespace App.ViewModel
         {
 	        DispatcherQueue.TryEnqueue(() =>
 	        {
-		        if (e.status == ExportStatus.Success)
+		        if (e.status == ExportViewModel.ExportEventArgs.Status.Success)
 		        {
 					if (sender is ExportViewModel vm)
 					{

@@ -52,6 +52,8 @@ namespace App.ViewModel
 				.ToList();
 		}
 
+		public MediaPlayer Player { get; }
+
 		public List<StemViewModel> Stems { get; }
 
 		public int Duration => (int)Player.Duration.TotalSeconds;

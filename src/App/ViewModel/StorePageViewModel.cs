@@ -1,4 +1,5 @@
 using App.BusinessModel;
+using LicenseManager = App.BusinessModel.LicenseManager;
 using App.BusinessModel.Store;
 using App.BusinessModel.Store.Base;
 using App.Common;

@@ -1,7 +1,6 @@
 using App.Common;
 using App.Controls;
 using App.ViewModel;
-using CommunityToolkit.WinUI.Helpers;
 using Microsoft.UI.Dispatching;
 using Microsoft.UI.Input;
 using Microsoft.UI.Xaml;
@@ -13,7 +12,7 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Imaging;
 using Microsoft.UI.Xaml.Navigation;
 using System.ComponentModel;
-using static Microsoft.UI.Xaml.Controls.SlideNavigationTransitionInfo;
+using Microsoft.UI.Xaml.Controls.Primitives;
 
 namespace App.Views;
 

@@ -46,9 +46,9 @@ namespace App.Views
         private async void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             CancelExportDialog dialog = new();
-            // Cancelling goes ahead only when the dialog closes with ContentDialogResult.None; any
-            // other result leaves the export running.
-            if (await dialog.ShowDialogAsync() == ContentDialogResult.None)
+            // Cancelling goes ahead only when the dialog closes with PrimaryButton, its "stop the
+            // export" choice; any other result leaves the export running.
+            if (await dialog.ShowDialogAsync() == CancelExportDialog.CancelExportResult.PrimaryButton)
             {
                 var cmd = ViewModel.CancelExportCommand;
                 // When CanExecute is false, the click does nothing instead of forcing the command.

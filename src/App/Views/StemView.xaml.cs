@@ -1,4 +1,3 @@
-using App.Enumerations;
 using App.ViewModel;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;

@@ -21,14 +21,14 @@ public sealed partial class StorePage : Page
     /// Resolved from the service provider when the page is constructed, so every StorePage instance
     /// shares whatever lifetime the container gives StorePageViewModel.
     /// </summary>
-    private StorePageViewModel ViewModel { get; } = App.Services.ServiceProvider.Get<StorePageViewModel>();
+    private StorePageViewModel ViewModel { get; } = ServiceProvider.Get<StorePageViewModel>();
 
     public StorePage()
     {
-        this.InitializeComponent();
-        // The purchased overlay's back button reuses page navigation, so dismissing it leaves the
+        // The purchased overlay is made only once the license is purchased (its view model reads a
+        // PurchaseLicense); its back button reuses page navigation, so dismissing it leaves the
         // store rather than only hiding the overlay.
-        PostPurchaseUIControl.BackButtonPressed += BackButton_Click;
+        this.InitializeComponent();
     }
 
     private void BackButton_Click(object sender, RoutedEventArgs e)
