@@ -9,7 +9,7 @@ public class TrialPeriodSettings
     private const string SettingsDirectory = "\\sonata.mirolin";
     private const string SettingsFileName = "\\.mirolin_admx_db_v1.1.dat";
 
-    private Task<string>? _fileLoadTask;
+    private Task? _fileLoadTask;
     private int _exportCount = DefaultExportCount;
     private DateTimeOffset _startDate = DateTimeOffset.UtcNow;
     private DateTimeOffset _lastLaunchDate = DateTimeOffset.UtcNow;
@@ -72,8 +72,7 @@ public class TrialPeriodSettings
 
     private void Load()
     {
-        _fileLoadTask = File.ReadAllTextAsync(_settingsPath);
-        _fileLoadTask.ContinueWith(task =>
+        _fileLoadTask = File.ReadAllTextAsync(_settingsPath).ContinueWith(task =>
         {
             if (!task.IsFaulted)
             {
