@@ -11,7 +11,8 @@ namespace App.BusinessModel.Store.Microsoft;
 /// </summary>
 public class MicrosoftStore : IStore
 {
-    private static readonly string[] ProductKinds = { "Durable", "Consumable", "UnmanagedConsumable" };
+    // Only durable add-ons (subscriptions among them) show in the app's licence.
+    private static readonly string[] ProductKinds = { "Durable" };
 
     private readonly StoreContext _context = StoreContext.GetDefault();
     private readonly Common.Settings.Settings _settings;
