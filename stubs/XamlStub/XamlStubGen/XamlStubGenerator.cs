@@ -410,19 +410,11 @@ namespace XamlStubGen
                 yield return s.Substring(start);
             }
 
+            // The first top-level part ends where c stands, or is all of s.
             static int IndexOfTopLevel(string s, char c)
             {
-                int depth = 0; char q = '\0';
-                for (int i = 0; i < s.Length; i++)
-                {
-                    char ch = s[i];
-                    if (q != '\0') { if (ch == q) q = '\0'; continue; }
-                    if (ch == '\'' || ch == '"') q = ch;
-                    else if (ch == '(' || ch == '{' || ch == '[') depth++;
-                    else if (ch == ')' || ch == '}' || ch == ']') depth--;
-                    else if (ch == c && depth == 0) return i;
-                }
-                return -1;
+                int length = SplitTopLevel(s, c).First().Length;
+                return length == s.Length ? -1 : length;
             }
         }
 
