@@ -86,12 +86,19 @@ public class LicenseManagerTests : TrialFileTests
         var settings = new Settings(new MemoryPropertyStore()) { IsPurchased = purchasedBefore };
         var manager = new LicenseManager(new TestStore(PurchaseState.Error, state), settings);
         ILicense? shown = null;
-        manager.LicenseUpdated += (_, license) => shown = license;
+        var countsRead = true;
+        manager.LicenseUpdated += (_, license) =>
+        {
+            shown = license;
+            // The main page reads the counts on the UI thread, which must not have to run the trial's load.
+            countsRead &= Task.Run(() => (license.RemainingExports, license.IsExpired)).Wait(TimeSpan.FromSeconds(5));
+        };
 
         manager.UpdateLicense(); // what the store page's Restore runs
         ui.RunPending();
 
         AssertLicense(purchased, manager, settings);
         Assert.Same(manager.License, shown);
+        Assert.True(countsRead);
     }
 }

@@ -109,7 +109,7 @@ public class TrialPeriodSettings
             }
 
             Save();
-        });
+        }, TaskScheduler.Default); // off the UI thread, whose getters wait for it
     }
 
     private void Save()
