@@ -16,6 +16,7 @@ public class MicrosoftStore : IStore
 
     private readonly StoreContext _context = StoreContext.GetDefault();
     private readonly Common.Settings.Settings _settings;
+    private readonly Task _appProductsLoad;
     private bool _hasOwner;
 
     public ObservableCollection<AppProduct> AppProducts { get; } = new();
@@ -23,7 +24,7 @@ public class MicrosoftStore : IStore
     public MicrosoftStore(Common.Settings.Settings settings)
     {
         _settings = settings;
-        _ = LoadAppProductsAsync();
+        _appProductsLoad = LoadAppProductsAsync();
     }
 
     private async Task LoadAppProductsAsync()
@@ -73,6 +74,8 @@ public class MicrosoftStore : IStore
             var purchased = _settings.PurchasedProductSettings;
             if (purchased.StoreId != storeId)
             {
+                // The title comes from the product list, which may still be loading at start.
+                await _appProductsLoad;
                 purchased.StoreId = storeId;
                 purchased.ProductTitle = AppProducts.FirstOrDefault(p => p.StoreId == storeId)?.Title ?? "";
                 purchased.StartDate = DateTimeOffset.Now;
