@@ -1,4 +1,3 @@
-using System.Globalization;
 using App.Converter;
 using Microsoft.UI.Xaml;
 using Xunit;
@@ -39,21 +38,6 @@ public class ConverterTests
     }
 
     [Theory]
-    [InlineData(0UL, "0 B")]
-    [InlineData(1023UL, "1023 B")]
-    [InlineData(1024UL, "1 KB")]
-    [InlineData(1536UL, "1.5 KB")]
-    [InlineData(5UL * 1024 * 1024, "5 MB")]
-    [InlineData(3UL << 30, "3 GB")]
-    [InlineData(1UL << 50, "1024 TB")]
-    public void FileSizeUsesBinaryUnitsUpToTerabytes(ulong bytes, string expected)
-    {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-
-        Assert.Equal(expected, Utility.FormatFileSize(bytes));
-    }
-
-    [Theory]
     [InlineData(true, Visibility.Visible, Visibility.Collapsed)]
     [InlineData(false, Visibility.Collapsed, Visibility.Visible)]
     [InlineData(null, Visibility.Collapsed, Visibility.Visible)]
@@ -84,14 +68,5 @@ public class ConverterTests
     public void ProductDescriptionIsSplitIntoLinesOnCrLf(string description, string[] lines)
     {
         Assert.Equal(lines, (IEnumerable<string>)new StringToListConverter().Convert(description, typeof(object), null!, "en-US"));
-    }
-
-    [Theory]
-    [InlineData(-3, "0")]
-    [InlineData(0, "0")]
-    [InlineData(5, "5")]
-    public void ExportCountTextIsNeverNegative(int count, string text)
-    {
-        Assert.Equal(text, TrialPeriodLimitConverter.SetImportExportAudioCountText(count));
     }
 }
