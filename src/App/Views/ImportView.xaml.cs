@@ -1,5 +1,6 @@
 using System.Windows.Input;
 using App.Common;
+using App.Services;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Windows.Storage.Pickers;
@@ -36,9 +37,9 @@ public sealed partial class ImportView : UserControl
         }
 
         var file = await picker.PickSingleFileAsync();
-        if (file != null && Command?.CanExecute(file) == true)
+        if (file != null)
         {
-            Command.Execute(file);
+            Command?.TryExecute(file);
         }
     }
 }
