@@ -130,9 +130,13 @@ namespace App.Common
                     mmi.ptMinTrackSize.x = (int)(MinSize.Width * scale);
                     mmi.ptMinTrackSize.y = (int)(MinSize.Height * scale);
 
-                    // Max track size equals min track size, so dragging cannot change the size.
-                    mmi.ptMaxTrackSize.x = mmi.ptMinTrackSize.x;
-                    mmi.ptMaxTrackSize.y = mmi.ptMinTrackSize.y;
+                    // A window that cannot resize keeps its max track size at the min track size,
+                    // so dragging cannot change the size.
+                    if (!CanResize)
+                    {
+                        mmi.ptMaxTrackSize.x = mmi.ptMinTrackSize.x;
+                        mmi.ptMaxTrackSize.y = mmi.ptMinTrackSize.y;
+                    }
 
                     // Writes the edited struct back into the buffer the system passed in.
                     Marshal.StructureToPtr(mmi, lParam, true);
