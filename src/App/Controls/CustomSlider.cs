@@ -21,7 +21,7 @@ namespace App.Controls
                 nameof(FinalValue),
                 typeof(double),
                 typeof(CustomSlider),
-                new PropertyMetadata(null, OnFinalValueChanged));
+                new PropertyMetadata(0d, OnFinalValueChanged));
 
         private DispatcherQueueTimer _timer;
 
