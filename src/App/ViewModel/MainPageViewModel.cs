@@ -116,23 +116,28 @@ namespace App.ViewModel
         public ICommand OpenFileCommand => _openFileCommand ??= new RelayCommand<StorageFile>(OpenFile);
 
         /// <summary>
-        /// A file that the player cannot open leaves the previous PlayerViewModel and splitter
-        /// state as they were; only SourceFile changes before ErrorOccurred is raised.
+        /// A file that the player cannot open leaves SourceFile, the previous PlayerViewModel and
+        /// the splitter state as they were; its player is closed before ErrorOccurred is raised.
         /// </summary>
         public void OpenFile(StorageFile file)
         {
             if (file == null)
                 throw new ArgumentNullException(nameof(file));
 
-            SourceFile = file;
             var player = new MediaPlayer();
 			if (player.OpenUrl(file.Path))
             {
+                SourceFile = file;
+                // The previous player is closed, as Back does, before the new one replaces it.
+                PlayerViewModel?.Dispose();
                 PlayerViewModel = new PlayerViewModel(player);
                 IsSplitterGridVisible = true;
             }
             else
+            {
+                player.Close();
                 ErrorOccurred(this, Error.InvalidFile);
+            }
         }
 
 
@@ -170,9 +175,8 @@ namespace App.ViewModel
 		        Directory.CreateDirectory(selectedFolder);
 
 	        var fileName = SourceFile.Name;
-	        // "song.mp3" gives "song". A name with no dot makes LastIndexOf return -1, and Remove
-	        // then throws.
-	        var baseFileName = fileName.Remove(fileName.LastIndexOf('.'));
+	        // "song.mp3" gives "song"; a name with no dot is kept whole.
+	        var baseFileName = Path.GetFileNameWithoutExtension(fileName);
 
 	        // Only the paths array fixes the file order. It is a different order from
 	        // PlayerViewModel's stem order.
