@@ -76,8 +76,8 @@ namespace App.Views
             picker.FileTypeChoices.Add($"M4A", new List<string>() { ".m4a" });
             var name = ViewModel.SourceFile.Name;
             // Strips the extension before adding the suffix, so "song.flac" suggests "song-mix".
-            // LastIndexOf returns -1 for a name without a dot, and Remove then throws.
-            picker.SuggestedFileName = $"{name.Remove(name.LastIndexOf("."))}-mix";
+            // A name without a dot is kept whole.
+            picker.SuggestedFileName = $"{System.IO.Path.GetFileNameWithoutExtension(name)}-mix";
 
             var file = await picker.PickSaveFileAsync();
             if (file != null)
@@ -110,7 +110,7 @@ namespace App.Views
             var name = ViewModel.SourceFile.Name;
             // Same extension stripping as the mix export; the stem prefix for "song.flac" is
             // "song".
-            dialog.Prefix = $"{name.Remove(name.LastIndexOf('.'))}";
+            dialog.Prefix = $"{System.IO.Path.GetFileNameWithoutExtension(name)}";
 
             var settings = await dialog.GetExportSettingsAsync();
 
