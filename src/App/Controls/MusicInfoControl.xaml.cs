@@ -55,11 +55,12 @@ public sealed partial class MusicInfoControl : UserControl
 
     private static async Task<BitmapImage?> GetAlbumArtAsync(StorageFile file)
     {
-        StorageItemThumbnail? thumbnail = await file.GetThumbnailAsync(ThumbnailMode.MusicView);
+        using StorageItemThumbnail? thumbnail = await file.GetThumbnailAsync(ThumbnailMode.MusicView);
         if (thumbnail != null)
         {
             BitmapImage bitmapImage = new BitmapImage();
-            bitmapImage.SetSource(thumbnail);
+            // The image is read before the stream is disposed.
+            await bitmapImage.SetSourceAsync(thumbnail);
             return bitmapImage;
         }
 
@@ -77,7 +78,7 @@ public sealed partial class MusicInfoControl : UserControl
 
     private static string GetFileType(StorageFile file)
     {
-        return file.FileType[1..];
+        return file.FileType.TrimStart('.');
     }
 
     private static string FormatFileSize(ulong size)
