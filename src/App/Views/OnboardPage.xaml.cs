@@ -70,8 +70,11 @@ public sealed partial class OnboardPage : Page
     private void ContinueSkipButton_Click(object sender, RoutedEventArgs e)
     {
         Frame.Navigate(typeof(MainPage));
-        // Pausing and detaching stops the audio from continuing after the page is left.
-        VideoPlayer.MediaPlayer.Pause();
+        // Pausing and detaching stops the audio from continuing after the page is left; disposing
+        // releases the player and its events.
+        var mediaPlayer = VideoPlayer.MediaPlayer;
+        mediaPlayer.Pause();
         VideoPlayer.SetMediaPlayer(null);
+        mediaPlayer.Dispose();
     }
 }
