@@ -16,6 +16,7 @@ public class StemInfo : INotifyPropertyChanged
 {
     private VirtualKey _key;
     private VirtualKeyModifiers _modifiers;
+    private Hotkeys? _hotKey;
 
     public event PropertyChangedEventHandler? PropertyChanged;
 
@@ -57,17 +58,18 @@ public class StemInfo : INotifyPropertyChanged
             ServiceName.Instruments => UnmixEngine.TrackId.Other,
             ServiceName.None => throw new NotImplementedException()
         });
+        // Only the hotkey found last is followed: the previous one's handler is detached first.
+        if (_hotKey != null)
+            _hotKey.PropertyChanged -= HotKey_PropertyChanged;
+        _hotKey = hotKey;
         if (hotKey != null)
         {
             SetHotKey(hotKey);
-            // A new handler is attached on every collection change, so one hotkey can accumulate
-            // several subscriptions that all call SetHotKey.
-            hotKey.PropertyChanged += (e, h) =>
-            {
-                SetHotKey(hotKey);
-            };
+            hotKey.PropertyChanged += HotKey_PropertyChanged;
         }
     }
+
+    private void HotKey_PropertyChanged(object? sender, PropertyChangedEventArgs e) => SetHotKey(_hotKey!);
 
     private void SetHotKey(Hotkeys hotKey)
     {
