@@ -66,8 +66,9 @@ namespace App.Base.Settings
         static string ToHexString(object? str)
         {
             StringBuilder sb = new StringBuilder();
-            // Each UTF-16 code unit becomes two bytes, four hex digits; "A" is stored as "4100".
-            byte[] bytes = Encoding.Unicode.GetBytes(str.ToString());
+            // Each UTF-16 code unit becomes two bytes, four hex digits; "A" is stored as "4100". Null
+            // is stored as the empty string.
+            byte[] bytes = Encoding.Unicode.GetBytes(str?.ToString() ?? string.Empty);
             foreach (byte b in bytes)
             {
                 sb.Append(b.ToString("X2"));
