@@ -34,11 +34,23 @@ public sealed partial class MusicInfoControl : UserControl
         this.InitializeComponent();
     }
 
+    private StorageFile? _shownFile;
+
     private async void Update(StorageFile file)
     {
-        this.MusicTitleText.Text = await GetTitleAsync(file);
-        this.AlbumArtImage.Source = await GetAlbumArtAsync(file);
-        this.MusicFileInfoText.Text = await GetFileInfoAsync(file);
+        // A newer file may be set while this one is read; only the newest one is shown.
+        this._shownFile = file;
+        string title = await GetTitleAsync(file);
+        BitmapImage? albumArt = await GetAlbumArtAsync(file);
+        string fileInfo = await GetFileInfoAsync(file);
+        if (this._shownFile != file)
+        {
+            return;
+        }
+
+        this.MusicTitleText.Text = title;
+        this.AlbumArtImage.Source = albumArt;
+        this.MusicFileInfoText.Text = fileInfo;
     }
 
     private static async Task<string> GetTitleAsync(StorageFile file)
