@@ -5,7 +5,6 @@ using Microsoft.UI.Xaml.Input;
 using Windows.System;
 using Windows.UI.Core;
 using Button = Microsoft.UI.Xaml.Controls.Button;
-using AnButton = Microsoft.UI.Xaml.Controls.AnimatedIcon;
 using System.Windows.Input;
 using App.Hotkeys;
 
@@ -76,14 +75,14 @@ public class HotkeySelector : Button
                 text += "Ctrl + ";
             }
 
-            // Digit keys print as the number alone, so key 53 shows "5" instead of the enum name.
-            if ((int)key is >= 48 and <= 57) // Numbers
+            // Digit keys print as the number alone, so Number5 shows "5" instead of the enum name.
+            if (key is >= VirtualKey.Number0 and <= VirtualKey.Number9) // Numbers
             {
-                text += (int)key - (int)48;
+                text += key - VirtualKey.Number0;
             }
-            else if ((int)key is >= 96 and <= 105) // Numpad
+            else if (key is >= VirtualKey.NumberPad0 and <= VirtualKey.NumberPad9) // Numpad
             {
-                text += (int)key - (int)96;
+                text += key - VirtualKey.NumberPad0;
             }
             else
             {
