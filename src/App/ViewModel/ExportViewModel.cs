@@ -65,12 +65,12 @@ public partial class ExportViewModel : Common.ViewModelBase
         {
             // Only InProgress carries a real percentage; Started and every terminal state,
             // including Finished, set the bar to 0.
-            ProgressPercent = (int)(e.State switch
+            ProgressPercent = e.State switch
             {
                 ExporterState.Started => 0,
                 ExporterState.InProgress => e.Progress,
                 _ => 0
-            });
+            };
             // Started and InProgress fall through without raising ExportCompleted, so subscribers
             // hear exactly one terminal status per state event.
             switch (e.State)

@@ -98,11 +98,11 @@ namespace MIROLIN.Hotkeys
             // "7", and the two read the same.
             if (Key >= VirtualKey.Number0 && Key <= VirtualKey.Number9)
             {
-                Text += (int)(Key - VirtualKey.Number0);
+                Text += Key - VirtualKey.Number0;
             }
             else if (Key >= VirtualKey.NumberPad0 && Key <= VirtualKey.NumberPad9)
             {
-                Text += (int)(Key - VirtualKey.NumberPad0);
+                Text += Key - VirtualKey.NumberPad0;
             }
             else
             {
