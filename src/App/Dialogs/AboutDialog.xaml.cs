@@ -28,9 +28,9 @@ namespace App.Dialogs
             // and the about box simply does not appear.
             try
             {
-                var result = await this.ShowAsync();
+                await this.ShowAsync();
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)

@@ -23,7 +23,7 @@ namespace App.Dialogs
         {
             // XamlRoot is assigned again in case the window content changed after construction.
             this.XamlRoot = App.Window.Content.XamlRoot;
-            var result = await this.ShowAsync();
+            await this.ShowAsync();
         }
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)

@@ -30,7 +30,7 @@ namespace App.Dialogs
         public async Task<CancelExportResult> ShowDialogAsync()
         {
             this.XamlRoot = App.Window.Content.XamlRoot;
-            var result = await this.ShowAsync();
+            await this.ShowAsync();
             // The ShowAsync result is ignored because the custom buttons close via Hide and record
             // their choice in Result.
             return Result;

@@ -17,7 +17,7 @@ namespace App.Dialogs
 
             try
             {
-                var result = await dialog.ShowAsync();
+                await dialog.ShowAsync();
 
                 return dialog.Result;
             }
