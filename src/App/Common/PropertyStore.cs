@@ -32,8 +32,7 @@ namespace App.Common
                 // of throwing.
                 if (_dictionary.TryGetValue(propertyName, out var value) && value is T)
                 {
-                    var data = (T)value;
-                    return data;
+                    return (T)value;
                 }
             }
 

@@ -83,9 +83,7 @@ public sealed partial class MusicInfoControl : UserControl
     {
         string fileType = GetFileType(file).ToUpper();
         var basicProps = await file.GetBasicPropertiesAsync();
-        string fileInfo = fileType + ", " + FormatFileSize(basicProps.Size);
-
-        return fileInfo;
+        return fileType + ", " + FormatFileSize(basicProps.Size);
     }
 
     private static string GetFileType(StorageFile file)

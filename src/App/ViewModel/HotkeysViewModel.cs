@@ -33,8 +33,7 @@ namespace App.ViewModel
         {
             if (obj != null)
             {
-                var Key = obj;
-                HotkeyManager.ResetHotkey(Key);
+                HotkeyManager.ResetHotkey(obj);
             }
         }
     }
