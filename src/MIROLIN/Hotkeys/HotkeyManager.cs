@@ -46,10 +46,10 @@ public class HotkeyManager : IDisposable
     {
         Remove(key);
         // First throws if Defaults has no entry for this key.
-        var x = Defaults().First(h => h.ServiceName == key);
+        var defaultHotkey = Defaults().First(h => h.ServiceName == key);
         // Insert throws if Index is greater than the current count, for example after other
         // entries have been removed.
-        _hotkeys.Insert(x.Index, x);
+        _hotkeys.Insert(defaultHotkey.Index, defaultHotkey);
         this.HotkeyChanged(this, EventArgs.Empty);
     }
 
