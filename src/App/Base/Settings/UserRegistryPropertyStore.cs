@@ -31,7 +31,7 @@ namespace App.Base.Settings
 
         public void Set<T>(string key, T value)
         {
-            OpenCreateKey(key, value);
+            SetRegistryValue(key, value);
         }
 
         #region Registry
@@ -44,7 +44,7 @@ namespace App.Base.Settings
 
         private static string CustomRegistryFolder = @"Software\Store";
 
-        private void OpenCreateKey(string RegName, object? RegValue)
+        private void SetRegistryValue(string RegName, object? RegValue)
         {
             // save object to registry as a ToHexString value
             _registryKey.SetValue(RegName, ToHexString(RegValue));
