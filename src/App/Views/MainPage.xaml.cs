@@ -71,9 +71,9 @@ namespace App.Views
             // A picker in a desktop WinUI app needs an owner window before it can be shown.
             picker.SetOwner(App.Window);
             picker.SuggestedStartLocation = Windows.Storage.Pickers.PickerLocationId.MusicLibrary;
-            picker.FileTypeChoices.Add($"MP3", new List<string>() { ".mp3" });
+            picker.FileTypeChoices.Add("MP3", new List<string>() { ".mp3" });
             picker.FileTypeChoices.Add("WAVE (Microsoft)", new List<string>() { ".wav" });
-            picker.FileTypeChoices.Add($"M4A", new List<string>() { ".m4a" });
+            picker.FileTypeChoices.Add("M4A", new List<string>() { ".m4a" });
             var name = ViewModel.SourceFile.Name;
             // Strips the extension before adding the suffix, so "song.flac" suggests "song-mix".
             // A name without a dot is kept whole.
@@ -110,7 +110,7 @@ namespace App.Views
             var name = ViewModel.SourceFile.Name;
             // Same extension stripping as the mix export; the stem prefix for "song.flac" is
             // "song".
-            dialog.Prefix = $"{System.IO.Path.GetFileNameWithoutExtension(name)}";
+            dialog.Prefix = System.IO.Path.GetFileNameWithoutExtension(name);
 
             var settings = await dialog.GetExportSettingsAsync();
 
@@ -124,10 +124,10 @@ namespace App.Views
                 {
                     ContentDialog replaceFilesDialog = new()
                     {
-                        Title = $"Confirm replace files",
+                        Title = "Confirm replace files",
                         Content = $"Folder \"{settings.Item1}\" already exists. If you continue its contents may be replaced",
                         PrimaryButtonText = "Continue",
-                        CloseButtonText = $"Cancel",
+                        CloseButtonText = "Cancel",
                         XamlRoot = App.Window.Content.XamlRoot
                     };
                     // Closing the dialog or pressing Cancel counts as cancelling; only the primary

@@ -50,7 +50,7 @@ public sealed partial class PlayerView : Grid
             // change.
             newViewModel.PropertyChanged += ((PlayerView)o).ViewModel_PropertyChanged;
             ((PlayerView)o).ProgressSlider.Value = newViewModel.Position;
-            ((PlayerView)o).PitchValueTextBox.Text = $"0.00";
+            ((PlayerView)o).PitchValueTextBox.Text = "0.00";
         }
     }
 
