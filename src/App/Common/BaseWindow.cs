@@ -80,7 +80,7 @@ namespace App.Common
 
                 // Resizes to the DPI-scaled minimum and centers on the desktop; at 144 DPI a
                 // 400x300 size becomes 600x450 pixels.
-                User32.SetWindowPos(hWnd, new IntPtr(0), x, y, width, height, 0);
+                User32.SetWindowPos(hWnd, IntPtr.Zero, x, y, width, height, 0);
             }
         }
         private bool _canResize = true;
