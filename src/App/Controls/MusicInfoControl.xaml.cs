@@ -1,3 +1,4 @@
+using App.Converter;
 using Microsoft.UI.Xaml;
 using System.IO;
 using Microsoft.UI.Xaml.Controls;
@@ -83,25 +84,11 @@ public sealed partial class MusicInfoControl : UserControl
     {
         string fileType = GetFileType(file).ToUpper();
         var basicProps = await file.GetBasicPropertiesAsync();
-        return fileType + ", " + FormatFileSize(basicProps.Size);
+        return fileType + ", " + Utility.FormatFileSize(basicProps.Size);
     }
 
     private static string GetFileType(StorageFile file)
     {
         return file.FileType.TrimStart('.');
-    }
-
-    private static string FormatFileSize(ulong size)
-    {
-        string[] suffixes = { "B", "KB", "MB", "GB", "TB" };
-        var order = 0;
-        double calculatedSize = size;
-        while (calculatedSize >= 1024 && order < suffixes.Length - 1)
-        {
-            order++;
-            calculatedSize /= 1024;
-        }
-
-        return $"{calculatedSize:0.##} {suffixes[order]}";
     }
 }
